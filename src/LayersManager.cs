@@ -102,6 +102,7 @@ public class LayersManager : MonoBehaviour
         // The compass flag is cleared only after the climb; if UpLayer does nothing at the top
         // layer, the flag is still cleared.
         SaveManager.Instance.nowSave.风之罗盘 = false;
+        UIManager.Instance.UpdatePlayerInfo();
     }
     /// <summary>
     /// 下降到下一层
