@@ -44,11 +44,7 @@ namespace DG.Tweening
         }
     }
 
-    public class Tweener : Tween
-    {
-    }
-
-    public class DOTweenComponent : MonoBehaviour
+    internal class DOTweenComponent : MonoBehaviour
     {
         internal readonly List<Tween> tweens = new List<Tween>();
 
@@ -63,7 +59,7 @@ namespace DG.Tweening
     {
         static DOTweenComponent runner;
 
-        internal static Tweener Add(Transform target, Vector3 to, float duration, float shake)
+        internal static Tween Add(Transform target, Vector3 to, float duration, float shake)
         {
             if (runner == null)
             {
@@ -71,7 +67,7 @@ namespace DG.Tweening
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 runner = go.AddComponent<DOTweenComponent>();
             }
-            Tweener tween = new Tweener { target = target, from = target.position, to = to, duration = duration, shake = shake };
+            Tween tween = new Tween { target = target, from = target.position, to = to, duration = duration, shake = shake };
             runner.tweens.Add(tween);
             return tween;
         }
@@ -88,19 +84,19 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+        public static Tween DOMove(this Transform target, Vector3 endValue, float duration)
         {
             return DOTween.Add(target, endValue, duration, 0);
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
+        public static Tween DOMoveY(this Transform target, float endValue, float duration)
         {
             Vector3 p = target.position;
             return DOTween.Add(target, new Vector3(p.x, endValue, p.z), duration, 0);
         }
 
         /// <summary>Shakes around the start, up to strength away, and ends where it began.</summary>
-        public static Tweener DOShakePosition(this Transform target, float duration, float strength)
+        public static Tween DOShakePosition(this Transform target, float duration, float strength)
         {
             return DOTween.Add(target, target.position, duration, strength);
         }

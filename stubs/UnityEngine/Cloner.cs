@@ -93,7 +93,7 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(Copy(item, map));
                 return copy;
             }
-            if (!type.IsSerializable) return value;
+            if (!type.IsDefined(typeof(SerializableAttribute), false)) return value;
             object clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
             for (Type t = type; t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
@@ -101,7 +101,7 @@ namespace UnityEngine
             return clone;
         }
 
-        /// <summary>As Unity's serialiser leaves them: "" for strings, empty arrays, lists and serialisable classes.</summary>
+        /// <summary>As Unity's serialiser leaves public fields: "" for strings, empty arrays, lists and serialisable classes.</summary>
         internal static void FillDefaults(GameObject go)
         {
             foreach (Component c in go.components)
@@ -113,7 +113,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly)
+                    if (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
                         f.SetValue(target, Default(f.FieldType, f.GetValue(target), depth));
         }
 
@@ -133,7 +133,7 @@ namespace UnityEngine
                 for (int i = 0; i < list.Count; i++) list[i] = Default(type.GetGenericArguments()[0], list[i], depth + 1);
                 return list;
             }
-            if (type.IsClass && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type))
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false))
             {
                 if (value == null) value = Create(type);
                 Fill(value, type, depth + 1);

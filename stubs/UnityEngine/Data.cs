@@ -80,10 +80,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>As Unity's: the public (and [SerializeField]) fields of serialisable classes, lists and arrays.</summary>
+    /// <summary>As Unity's: the public fields of serialisable classes, lists and arrays.</summary>
     public static class JsonUtility
     {
-        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         public static string ToJson(object obj)
         {
@@ -103,8 +102,8 @@ namespace UnityEngine
 
         static IEnumerable<FieldInfo> Serialised(Type type)
         {
-            foreach (FieldInfo f in type.GetFields(Fields))
-                if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly)
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
                     yield return f;
         }
 
@@ -228,7 +227,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get { return Host.SceneName(buildIndex); } }
     }
 
     public static class SceneManager

@@ -74,11 +74,6 @@ namespace UnityEngine
             return sceneNames.First(s => s.Value == name).Key;
         }
 
-        internal static string SceneName(int index)
-        {
-            return sceneNames[index];
-        }
-
         internal static void Register(GameObject go)
         {
             objects.Add(go);

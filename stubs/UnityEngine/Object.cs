@@ -46,11 +46,6 @@ namespace UnityEngine
             ((GameObject)target).transform.Root.gameObject.persistent = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)(Object)Cloner.Clone((GameObject)(Object)original, null, null);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)(Object)Cloner.Clone((GameObject)(Object)original, parent, null);
@@ -187,7 +182,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -201,7 +196,7 @@ namespace UnityEngine
             set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
         }
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform parent { get { return parentTransform; } }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
@@ -213,10 +208,6 @@ namespace UnityEngine
             if (newParent != null) newParent.children.Add(this);
             if (worldPositionStays) position = world;
         }
-
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
 
         public Transform Find(string childName)
         {
@@ -234,8 +225,6 @@ namespace UnityEngine
             siblings.Remove(this);
             siblings.Insert(index < 0 ? siblings.Count : index, this);
         }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
     /// <summary>A UI transform: position is the centre of its rectangle in screen pixels.</summary>
@@ -290,11 +279,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute
     {
     }
 
