@@ -177,7 +177,7 @@ namespace UnityEngine
             go.destroyed = true;
             go.transform.SetParent(null, false);
             objects.Remove(go);
-            coroutines.RemoveAll(c => c.owner.gameObject == go);
+            coroutines.RemoveAll(c => ReferenceEquals(c.owner.gameObject, go));
         }
 
         /// <summary>Wakes and enables the scripts of an active object and its children.</summary>
