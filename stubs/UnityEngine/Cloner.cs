@@ -113,8 +113,14 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
-                    if (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
+                    if (Serialised(f))
                         f.SetValue(target, Default(f.FieldType, f.GetValue(target), depth));
+        }
+
+        /// <summary>A field Unity's serialiser keeps: public, not [NonSerialized], not readonly.</summary>
+        internal static bool Serialised(FieldInfo f)
+        {
+            return f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly;
         }
 
         static object Default(Type type, object value, int depth)

@@ -103,7 +103,7 @@ namespace UnityEngine
         static IEnumerable<FieldInfo> Serialised(Type type)
         {
             foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-                if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
+                if (Cloner.Serialised(f))
                     yield return f;
         }
 
