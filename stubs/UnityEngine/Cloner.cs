@@ -21,7 +21,7 @@ namespace UnityEngine
             root.name = original.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map.ToList())
                 if (pair.Key is Component && !(pair.Key is Transform))
-                    foreach (FieldInfo field in ScriptFields(pair.Value.GetType()))
+                    foreach (FieldInfo field in OwnFields(pair.Value.GetType()))
                         field.SetValue(pair.Value, Copy(field.GetValue(pair.Value), map));
             if (parent != null) root.transform.SetParent(parent, false);
             if (position.HasValue) root.transform.position = position.Value;
@@ -60,10 +60,10 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>The fields of a script's own classes, below the engine's base classes.</summary>
-        static IEnumerable<FieldInfo> ScriptFields(Type type)
+        /// <summary>The fields of a type's own classes, below the engine's base classes (or object).</summary>
+        static IEnumerable<FieldInfo> OwnFields(Type type)
         {
-            for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                     yield return f;
         }
@@ -95,9 +95,8 @@ namespace UnityEngine
             }
             if (!type.IsDefined(typeof(SerializableAttribute), false)) return value;
             object clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
-            for (Type t = type; t != typeof(object); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(Fields))
-                    f.SetValue(clone, Copy(f.GetValue(clone), map));
+            foreach (FieldInfo f in OwnFields(type))
+                f.SetValue(clone, Copy(f.GetValue(clone), map));
             return clone;
         }
 
@@ -111,10 +110,9 @@ namespace UnityEngine
 
         static void Fill(object target, Type type, int depth)
         {
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(object); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(Fields))
-                    if (Serialised(f))
-                        f.SetValue(target, Default(f.FieldType, f.GetValue(target), depth));
+            foreach (FieldInfo f in OwnFields(type))
+                if (Serialised(f))
+                    f.SetValue(target, Default(f.FieldType, f.GetValue(target), depth));
         }
 
         /// <summary>A field Unity's serialiser keeps: public, not [NonSerialized], not readonly.</summary>
