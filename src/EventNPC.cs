@@ -21,11 +21,14 @@ public class EventNPC : EventBase
         }
     }
     SaveData.NPC npc;
+    // Where the scene put the NPC, before any task moved it: its saved record is kept under it.
+    Vector2 startPosition;
     // Use this for initialization
     void Start()
     {
         // The saved record is matched by the save's current layer and this object's starting
         // position, so it has to run before SetPosition moves the NPC.
+        startPosition = this.transform.position;
         npc = SaveManager.Instance.nowSave.npcs.Find(x =>
          x.itemNpc.layer == SaveManager.Instance.nowSave.layer &&
          x.itemNpc.position == (Vector2)this.transform.position);
@@ -147,7 +150,7 @@ public class EventNPC : EventBase
                     print("npc序号增加");
                     if(npc == null)
                     {
-                        npc = new SaveData.NPC(new ItemNPC(SaveManager.Instance.nowSave.layer, this.transform.position));
+                        npc = new SaveData.NPC(new ItemNPC(SaveManager.Instance.nowSave.layer, startPosition));
                     }
                     npc.taskIndex = this.nowIndex;
                     // The record is added only once; later tasks change the same object in place.

@@ -29,7 +29,7 @@ public class SecretBook : MonoBehaviour, IDragHandler, IEndDragHandler, IPointer
         Ray ray = Camera.main.ScreenPointToRay(mousePosition);
         // Ray from the camera through the drop point; only 2D colliders are hit.
         RaycastHit2D hit2d = Physics2D.Raycast(ray.origin, ray.direction);
-        // When the drop hits nothing, drag stays true, so the next click shows no hint.
+        // A drop that hits no collider shows nothing but still ends the drag.
         if (hit2d) {
             PELBERIAEnemy enemy = hit2d.collider.GetComponent<PELBERIAEnemy>();
             if (enemy) {
@@ -39,6 +39,8 @@ public class SecretBook : MonoBehaviour, IDragHandler, IEndDragHandler, IPointer
                 UIManager.Instance.ShowInfoBar("将此物拖到怪物身上使用");
                 drag = false;
             }
+        } else {
+            drag = false;
         }
     }
 

@@ -88,7 +88,7 @@ public class XZFAStar {
                     continue;
 
                 // 对到达这一步的路线做一次尝试
-                distance += 1;
+                distance = current.g + 1;
                 neighbour.g = distance;
                 neighbour.prev = current;
                 neighbour.CalculateF(targetX, targetY);

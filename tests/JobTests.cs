@@ -165,6 +165,11 @@ public class JobTests : GameTest
         Assert.Equal((11, 11, 1100, false), (Save.atk, Save.def, Save.hp, Save.幸运十字架));
         Assert.NotNull(Find("h 5 7"));
         Assert.Null(Find("N 1 9"));
+        // A first task that moves the NPC: its progress is still found after the floor reloads.
+        LoadWith(s => s.position = new Vector2(1.5f, 7.5f));
+        LayersManager.Instance.layers[0].GetComponentInChildren<EventNPC>().tasks[0].position = new Vector2(1.5f, 8.5f);
+        Run("press Load", "wait 0.1", "click 1 8", "press Skip", "wait 0.1", "press Save", "press Load", "wait 0.1");
+        Assert.Equal(1, Find("N 1 9").GetComponent<EventNPC>().nowIndex);
     }
 
     [Fact]

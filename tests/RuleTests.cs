@@ -38,7 +38,9 @@ public class RuleTests : GameTest
     {
         XZFAStar paths = FloorZeroPaths();
         Assert.Equal("5,2 5,1 5,0", Cells(paths.FindWay(new Vector2(5, 0), new Vector2(5, 2))));
-        Assert.Equal("5,3 5,2 5,1 5,0", Cells(paths.FindWay(new Vector2(5, 0), new Vector2(5, 3))));
+        List<XZFAStarNode> toMonster = paths.FindWay(new Vector2(5, 0), new Vector2(5, 3));
+        Assert.Equal("5,3 5,2 5,1 5,0", Cells(toMonster));
+        Assert.Equal(3, toMonster[0].g);
         List<XZFAStarNode> around = paths.FindWay(new Vector2(1, 3), new Vector2(1, 5));
         Assert.Equal("1,5", Cells(around.Take(1).ToList()));
         Assert.DoesNotContain(around, n => n.x == 1 && n.y == 4);
