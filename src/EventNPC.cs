@@ -31,7 +31,7 @@ public class EventNPC : EventBase
         startPosition = this.transform.position;
         npc = SaveManager.Instance.nowSave.npcs.Find(x =>
          x.itemNpc.layer == SaveManager.Instance.nowSave.layer &&
-         x.itemNpc.position == (Vector2)this.transform.position);
+         x.itemNpc.position == startPosition);
         if(npc != null)
         {
             this.nowIndex = npc.taskIndex;
