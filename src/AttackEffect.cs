@@ -32,7 +32,7 @@ public class AttackEffect : MonoBehaviour {
     {
         StopAllCoroutines();
         image.enabled = true;
-        StartCoroutine(PlayNormalAttackcCoroutine());
+        StartCoroutine(PlayNormalAttackCoroutine());
     }
 
     private IEnumerator PlayMagicCoroutine()
@@ -46,7 +46,7 @@ public class AttackEffect : MonoBehaviour {
         image.enabled = false;
     }
 
-    private IEnumerator PlayNormalAttackcCoroutine()
+    private IEnumerator PlayNormalAttackCoroutine()
     {
         for (int i = 0; i < normalAttackEffect.Length; ++i)
         {

@@ -45,10 +45,10 @@ public class EventNPC : EventBase
     {
         // A zero position means the task keeps the NPC where it is, so a task can never put the
         // NPC at the origin.
-        Vector2 op = this.tasks[this.nowIndex].position;
-        if (op != Vector2.zero)
+        Vector2 taskPosition = this.tasks[this.nowIndex].position;
+        if (taskPosition != Vector2.zero)
         {
-            this.transform.position = op;
+            this.transform.position = taskPosition;
         }
     }
     public override void GoEvent()
@@ -111,9 +111,9 @@ public class EventNPC : EventBase
                     print("消失" + item.ToString());
                     if (item.layer == LayersManager.Instance.nowLayerIndex)
                     {
-                        Vector2 pp = GameObject.FindGameObjectWithTag("Player").transform.position;
+                        Vector2 playerPosition = GameObject.FindGameObjectWithTag("Player").transform.position;
                         LayersManager.Instance.FlyToLayer(LayersManager.Instance.nowLayerIndex);
-                        GameObject.FindGameObjectWithTag("Player").transform.position = pp;
+                        GameObject.FindGameObjectWithTag("Player").transform.position = playerPosition;
                     }
                 }
                 foreach (var item in task.showItemNPCs)
@@ -126,9 +126,9 @@ public class EventNPC : EventBase
                     print("显现" + item.ToString());
                     if (item.layer == LayersManager.Instance.nowLayerIndex)
                     {
-                        Vector2 pp = GameObject.FindGameObjectWithTag("Player").transform.position;
+                        Vector2 playerPosition = GameObject.FindGameObjectWithTag("Player").transform.position;
                         LayersManager.Instance.FlyToLayer(LayersManager.Instance.nowLayerIndex);
-                        GameObject.FindGameObjectWithTag("Player").transform.position = pp;
+                        GameObject.FindGameObjectWithTag("Player").transform.position = playerPosition;
                     }
                 }
 

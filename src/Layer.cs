@@ -23,11 +23,11 @@ public class Layer : MonoBehaviour
 
     public void UpdateEnemiesDamage()
     {
-        foreach (PELBERIAEnemy ze in layerEnemies)
+        foreach (PELBERIAEnemy enemy in layerEnemies)
         {
             // Skips enemies destroyed since Start.
-            if (ze != null)
-                ze.UpdatePlayerDamage();
+            if (enemy != null)
+                enemy.UpdatePlayerDamage();
         }
     }
 

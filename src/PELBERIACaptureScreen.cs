@@ -26,10 +26,10 @@ public class PELBERIACaptureScreen : MonoBehaviour
         {
             // The counter is kept in PlayerPrefs so screenshot names keep rising across runs
             // instead of overwriting.
-            int xxxIndex = PlayerPrefs.GetInt("jietu", 0);
-            ScreenCapture.CaptureScreenshot("截图" + xxxIndex + ".png");
-            print("截图" + xxxIndex);
-            PlayerPrefs.SetInt("jietu", xxxIndex + 1);
+            int screenshotIndex = PlayerPrefs.GetInt("jietu", 0);
+            ScreenCapture.CaptureScreenshot("截图" + screenshotIndex + ".png");
+            print("截图" + screenshotIndex);
+            PlayerPrefs.SetInt("jietu", screenshotIndex + 1);
             
         }
         if(Input.GetKeyDown(KeyCode.P))

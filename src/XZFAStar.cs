@@ -30,7 +30,7 @@ public class XZFAStar {
         this.layer = layer;
         this.mapSizeX = mapSizeX;
         this.mapSizeY = mapSizeY;
-        GeneratePathFindingGragh();
+        GeneratePathFindingGraph();
     }
 
     /// <summary>
@@ -78,13 +78,13 @@ public class XZFAStar {
 
                 // 0:无阻挡 1:门 2:怪物 3:撞箱 4:楼梯 5:道具
                 // 0上楼就算完成任务，因此只标记走1、2
-                int temp = layer.CanArriveGrid(new Vector2(neighbour.x, neighbour.y));
+                int gridState = layer.CanArriveGrid(new Vector2(neighbour.x, neighbour.y));
                 // The target may be a monster (2) but not a door (1); every other cell rejects
                 // both.
                 if (neighbour == graph[targetX, targetY]) {
-                    if (temp == 1)
+                    if (gridState == 1)
                         continue;
-                } else if (temp == 1 || temp == 2)
+                } else if (gridState == 1 || gridState == 2)
                     continue;
 
                 // 对到达这一步的路线做一次尝试
@@ -111,7 +111,7 @@ public class XZFAStar {
     }
 
     // 生成寻路图，无障碍物，但是寻路图还是整层
-    private void GeneratePathFindingGragh() {
+    private void GeneratePathFindingGraph() {
         // Every cell gets a node; blocking is decided during the search, not here.
         graph = new XZFAStarNode[mapSizeX, mapSizeY];
         for (int i = 0; i < mapSizeX; i++) {
