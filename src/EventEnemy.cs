@@ -20,7 +20,7 @@ public class EventEnemy : EventBase
         {
             PELBERIADialog.Instance.dialogOverEvent.RemoveAllListeners();
             PELBERIADialog.Instance.StartDialog(startDialogName);
-            PELBERIADialog.Instance.dialogOverEvent.AddListener(new UnityEngine.Events.UnityAction(this.StartBattle));
+            PELBERIADialog.Instance.dialogOverEvent.AddListener(StartBattle);
         }
         else
         {
@@ -53,11 +53,11 @@ public class EventEnemy : EventBase
             PELBERIADialog.Instance.dialogOverEvent.RemoveAllListeners();
             if (gameOver == true)
             {
-                PELBERIADialog.Instance.dialogOverEvent.AddListener(new UnityEngine.Events.UnityAction(this.GameOver));
+                PELBERIADialog.Instance.dialogOverEvent.AddListener(GameOver);
             }
             else
             {
-                PELBERIADialog.Instance.dialogOverEvent.AddListener(new UnityEngine.Events.UnityAction(this.Die));
+                PELBERIADialog.Instance.dialogOverEvent.AddListener(Die);
             }
             PELBERIADialog.Instance.StartDialog(overDialogName);
         }

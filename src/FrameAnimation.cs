@@ -83,7 +83,7 @@ public class FrameAnimation : MonoBehaviour
             sr.sprite = nowSprites[i];
             i++;
             // FramePerSecond must be above zero; at 0 the wait is infinite and no frames advance.
-            yield return new WaitForSeconds(1f / (float)FramePerSecond);
+            yield return new WaitForSeconds(1f / FramePerSecond);
         }
     }
 

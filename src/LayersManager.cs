@@ -24,7 +24,7 @@ public class LayersManager : MonoBehaviour
         // The layer loads before the player prefab is instantiated, so LoadLayer's
         // PlayerController calls act on the prefab asset here, not on the spawned player.
         LoadLayer(SaveManager.Instance.nowSave.layer);
-        player = Instantiate(player, Vector2.zero, Quaternion.identity)as GameObject;
+        player = Instantiate(player, Vector2.zero, Quaternion.identity);
         player.transform.SetParent(this.transform);
         player.transform.position = SaveManager.Instance.nowSave.position;
         // The walking hint appears only on a new game: no higher layer reached and still on layer
@@ -51,7 +51,7 @@ public class LayersManager : MonoBehaviour
         // KillAll ends every running DOTween tween, movement included, so no tween touches the old
         // layer after it is destroyed.
         DG.Tweening.DOTween.KillAll();
-        GameObject layerObject = Instantiate(layers[layer], Vector2.zero, Quaternion.identity) as GameObject;
+        GameObject layerObject = Instantiate(layers[layer], Vector2.zero, Quaternion.identity);
         layerObject.transform.SetParent(this.transform);
         layerObject.transform.localPosition = Vector2.zero;
         nowLayer = layerObject.GetComponent<Layer>();
