@@ -15,7 +15,6 @@ public class XZFAStar {
     private XZFAStarNode[,] graph;
     private int mapSizeX;
     private int mapSizeY;
-    private int distance;
     private int targetX;
     private int targetY;
     private Layer layer;
@@ -45,12 +44,11 @@ public class XZFAStar {
         find = false;
         targetX = (int)gridOver.x;
         targetY = (int)gridOver.y;
-        distance = 0;
 
         // Coordinates are truncated to ints and must lie inside the map, or the array index
         // throws.
         XZFAStarNode start = graph[(int)gridStart.x, (int)gridStart.y];
-        start.g = distance;
+        start.g = 0;
         start.prev = null;
         start.CalculateF(targetX, targetY);
 
@@ -88,8 +86,7 @@ public class XZFAStar {
                     continue;
 
                 // 对到达这一步的路线做一次尝试
-                distance = current.g + 1;
-                neighbour.g = distance;
+                neighbour.g = current.g + 1;
                 neighbour.prev = current;
                 neighbour.CalculateF(targetX, targetY);
 
